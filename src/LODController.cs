@@ -286,7 +286,7 @@ public class LODController : MonoBehaviour
 		{
 			return (DeviceQualityLevel.Medium);
 		}
-		else if (graphicsName.Contains("vivente"))
+		else if (graphicsName.Contains("vivante"))
 		{
 			string filteredNumber = onlyDigits(graphicsName);
 			

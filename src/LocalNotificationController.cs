@@ -99,6 +99,13 @@ public class LocalNotificationController : MonoBehaviour
 	
 	private void registerTheNotification()
 	{
+		// One notification is pending at a time, so an earlier one is replaced.
+		NotificationServices.CancelAllLocalNotifications();
+		LocalNotification notification = new LocalNotification();
+		notification.fireDate = System.DateTime.Now.AddHours(EnvironmentController.intForKey("local notify after hours"));
+		notification.alertBody = "Your free gift is ready!";
+		notification.soundName = localNotificationSoundName;
+		NotificationServices.ScheduleLocalNotification(notification);
 	}
 	
 	private void loadPrefs()
