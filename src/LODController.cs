@@ -172,11 +172,9 @@ public class LODController : MonoBehaviour
 	
 	public static bool IsWeakAmazonDeviceCheck()
 	{
-		bool graphicsDeviceIsOldAmazonTablet_Check = false;
 		// Matches whole model strings only, unlike isFireTV, which accepts any model containing
 		// "Amazon AFT".
-		graphicsDeviceIsOldAmazonTablet_Check = (SystemInfo.deviceModel == "Amazon AFTM" || SystemInfo.deviceModel == "Amazon KFOT" || SystemInfo.deviceModel == "Amazon Kindle Fire");
-		return graphicsDeviceIsOldAmazonTablet_Check;
+		return (SystemInfo.deviceModel == "Amazon AFTM" || SystemInfo.deviceModel == "Amazon KFOT" || SystemInfo.deviceModel == "Amazon Kindle Fire");
 	}
 	
 	private string onlyDigits(string source)
